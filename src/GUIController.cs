@@ -6,7 +6,6 @@ using System.IO;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using UnityEngine.SceneManagement;
 using UnityEngine.Analytics;
 
 /// <summary>

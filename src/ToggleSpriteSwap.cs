@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using UnityEngine.UI.Extensions;
 
 public class ToggleSpriteSwap : MonoBehaviour {
 
