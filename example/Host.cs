@@ -95,7 +95,7 @@ public class Host
 
     static string Inspect(GameObject go)
     {
-        var s = $"{go.name} (tag {go.tag}) active {go.activeInHierarchy}, position {go.transform.position}, rotation {go.transform.eulerAngles}";
+        var s = $"{go.name} (tag {go.tag}) active {go.activeInHierarchy}, children {go.transform.childCount}, position {go.transform.position}, rotation {go.transform.eulerAngles}";
         foreach (var c in go.GetComponents<Component>().Where(c => !(c is Transform)))
         {
             s += "\n  " + c.GetType().Name + ":";

@@ -70,11 +70,14 @@ public static class Scene
         new GameObject("AdManager", typeof(AdManager));
 
         // World
+        // Small distances: the ship's speed (Speed times its distance) must leave the pull of -10 the
+        // stronger, so that it falls when the finger is lifted.
         var planet = World("Planet", "Untagged", Vector3.zero, typeof(GravityAttractor), typeof(CircleCollider2D)).GetComponent<GravityAttractor>();
+        planet.GetComponent<CircleCollider2D>().radiusLocal = 0.1f;
         var orbit = World("Orbit", "Orbit", Vector3.zero, typeof(InvertCircleCollider));
-        orbit.GetComponent<InvertCircleCollider>().Radius = 4f;
+        orbit.GetComponent<InvertCircleCollider>().Radius = 0.27f;
         orbit.GetComponent<Rigidbody2D>().isKinematic = true;
-        var player = World("Player", "Player", new Vector3(0, 2.5f, 0), typeof(Rigidbody2D), typeof(CircleCollider2D),
+        var player = World("Player", "Player", new Vector3(0, 0.2f, 0), typeof(Rigidbody2D), typeof(CircleCollider2D),
             typeof(PlayerController), typeof(GravityBody), typeof(CollisionWithThorn));
         var pc = player.GetComponent<PlayerController>();
         pc.Attractor = planet;
@@ -89,17 +92,17 @@ public static class Scene
         }).ToArray();
         player.GetComponent<GravityBody>().attractor = planet;
         player.GetComponent<CollisionWithThorn>().Collider = player.GetComponent<CircleCollider2D>();
-        foreach (var (n, y) in new[] { ("Rock", -2.5f), ("Rock2", -3.2f) })
+        foreach (var (n, y) in new[] { ("Rock", -0.2f), ("Rock2", -0.3f) })
             World(n, "Crag", new Vector3(0, y, 0), typeof(PolygonCollider2D), typeof(SpriteRenderer), typeof(ObstacleController));
-        World("Gate", "Untagged", new Vector3(2.5f, 0, 0), typeof(CircleCollider2D), typeof(LevelUp));
-        World("Destroyer", "Destroyer", new Vector3(-2.5f, 0, 0), typeof(CircleCollider2D));
+        World("Gate", "Untagged", new Vector3(0.25f, 0, 0), typeof(CircleCollider2D), typeof(LevelUp));
+        World("Destroyer", "Destroyer", new Vector3(-0.25f, 0, 0), typeof(CircleCollider2D));
         var cometPath = World("CometPath", "Untagged", Vector3.zero);
         cometPath.transform.eulerAngles = new Vector3(0, 0, 45);
         var comet = World("Comet", "Untagged", Vector3.zero, typeof(Animator), typeof(CircleCollider2D), typeof(CometController)).GetComponent<CometController>();
         comet.Parent = cometPath;
         comet.FlyDirection = 1;
-        comet.Width = 6;
-        comet.Height = 3.5f;
+        comet.Width = 0.6f;
+        comet.Height = 0.45f;
         comet.Speed = 20;
         var menuShips = World("MenuShips", "Untagged", new Vector3(0, 8, 0), typeof(TopShips)).GetComponent<TopShips>();
         foreach (var (n, x, y) in new[] { ("MenuShip1", 1f, 8.5f), ("MenuShip2", -1f, 7.5f) })

@@ -90,7 +90,7 @@ namespace UnityEngine
 
     /// <summary>
     /// Plain integration: forces added since the last fixed step change velocity, then position. A body
-    /// in contact with a round collider (as the host said) stays on the side of it where it touched.
+    /// in contact (as the host said) stays outside a circle collider, and inside a ring of edges.
     /// </summary>
     public class Rigidbody2D : Component
     {
@@ -108,17 +108,16 @@ namespace UnityEngine
         {
             _contacts.RemoveAll(c => c.collider == other);
             if (enter && other.radius > 0)
-                _contacts.Add((other, ((Vector2)(transform.position - other.transform.position)).magnitude > other.radius ? 1f : -1f));
+                _contacts.Add((other, other is EdgeCollider2D ? -1f : 1f));
         }
 
         internal void Step(float dt)
         {
-            if (!isKinematic)
-            {
-                velocity += (_force / mass + new Vector2(0, -9.81f) * gravityScale) * dt;
-                transform.position += (Vector3)(velocity * dt);
-            }
+            var force = _force;
             _force = Vector2.zero;
+            if (isKinematic) return;
+            velocity += (force / mass + new Vector2(0, -9.81f) * gravityScale) * dt;
+            transform.position += (Vector3)(velocity * dt);
             foreach (var (col, side) in _contacts.Where(c => c.collider != null && c.collider.enabled))
             {
                 Vector2 offset = transform.position - col.transform.position;

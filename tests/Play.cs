@@ -11,7 +11,17 @@ public sealed class Play : IDisposable
     public readonly string Folder = Path.Combine(Path.GetTempPath(), "orbit-test-" + Guid.NewGuid().ToString("N"));
     public Host Host;
 
-    public Play() { Start(); }
+    private readonly StringWriter _output = new StringWriter();
+    private readonly TextWriter _console = Console.Out;
+
+    /// <summary>What the game and the stand-ins printed.</summary>
+    public string Output => _output.ToString();
+
+    public Play()
+    {
+        Console.SetOut(_output);
+        Start();
+    }
 
     public void Start()
     {
@@ -25,6 +35,9 @@ public sealed class Play : IDisposable
         Start();
     }
 
+    /// <summary>Waits on the menu, then presses play.</summary>
+    public void Begin() => Do("frames 50", "click PlayButton");
+
     public void Do(params string[] lines) { foreach (var line in lines) Host.Execute(line); }
 
     public static T Get<T>(string name) => Host.Find(name).GetComponent<T>();
@@ -34,6 +47,7 @@ public sealed class Play : IDisposable
     public void Dispose()
     {
         Host.Stop();
+        Console.SetOut(_console);
         Directory.Delete(Folder, true);
     }
 }
