@@ -67,7 +67,9 @@ public static class Scene
         icons.MusicOff = new Sprite { name = "MusicOff" };
         icons.SoundOn = new Sprite { name = "SoundOn" };
         icons.SoundOff = new Sprite { name = "SoundOff" };
-        new GameObject("AdManager", typeof(AdManager));
+        var ads = new GameObject("AdManager", typeof(AdManager)).GetComponent<AdManager>();
+        ads.InterstitialUnitId = "interstitial-unit";
+        ads.VideoUnitId = "video-unit";
 
         // World
         // Small distances: the ship's speed (Speed times its distance) must leave the pull of -10 the

@@ -92,8 +92,8 @@ public class GUIController : MonoBehaviour
     }
 
     /// <summary>
-    /// Keeps the high score, then reloads the scene; the persistent controller's Awake reads
-    /// IsRetry to start straight into play.
+    /// Keeps the high score and saves, then reloads the scene; the reloaded controller's Awake
+    /// reads IsRetry back from the save to start straight into play.
     /// </summary>
     public void ResetGame()
     {
@@ -105,6 +105,7 @@ public class GUIController : MonoBehaviour
         GameControllerScript.Controller.CurrentScore = 0;
         // Frozen until the reloaded scene decides whether to resume.
         Time.timeScale = 0;
+        GameControllerScript.Controller.Save();
 
         Application.LoadLevel(Application.loadedLevelName);
 

@@ -186,8 +186,9 @@ public class GameControllerScript : MonoBehaviour
     {
         SoundManager.PlayMusic("BackgroundMusic");
         SoundManager.Instance.LoadSettings();
-        // One life icon per maximum life of the chosen ship.
-        for (int i = 0; i < PlayerController.Controller.Ships[CurrentShip].MaxLives; i++)
+        // One life icon per maximum life of the chosen ship; after a retry this runs on the reloaded
+        // duplicate, so the ship is read from the surviving Controller.
+        for (int i = 0; i < PlayerController.Controller.Ships[Controller.CurrentShip].MaxLives; i++)
         {
             GameObject go = Instantiate(LivePrefab);
             go.SetActive(true);

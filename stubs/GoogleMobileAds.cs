@@ -42,13 +42,14 @@ namespace GoogleMobileAds.Api
     public class RewardBasedVideoAd
     {
         private string _adUnitId;
+        private bool _loaded;
         public static RewardBasedVideoAd Instance { get; } = new RewardBasedVideoAd();
-        public void LoadAd(AdRequest request, string adUnitId) => _adUnitId = adUnitId;
-        public bool IsLoaded() => _adUnitId != null;
+        public void LoadAd(AdRequest request, string adUnitId) { _adUnitId = adUnitId; _loaded = true; }
+        public bool IsLoaded() => _loaded;
         public void Show()
         {
+            _loaded = false;
             Console.WriteLine($"[ads] video ad shown ({_adUnitId})");
-            _adUnitId = null;
         }
     }
 }
