@@ -145,12 +145,13 @@ public static class Scene
         Click("PauseButton", game, gui.PauseGame, () => pause.SetActive(true));
 
         // Shop
-        var shopPanel = Panel("ShopPanel", canvas, false, typeof(PanelAnimation), typeof(ShopController), typeof(ToggleGroup));
+        // The shop panels run their Awake and Start at launch, then hide (InGameSleep).
+        var shopPanel = Panel("ShopPanel", canvas, true, typeof(PanelAnimation), typeof(ShopController), typeof(ToggleGroup), typeof(InGameSleep));
         shopPanel.GetComponent<PanelAnimation>().isShopPanel = true;
         var shop = shopPanel.GetComponent<ShopController>();
         shop.Coins = Label("Coins", shopPanel).gameObject;
         shop.CoinsTextByCoinsPanel = Label("CoinsByCoinsPanel", Ui("CoinsPanel", shopPanel));
-        var buyCoins = Panel("BuyCoinsPanel", canvas, false, typeof(PanelAnimation));
+        var buyCoins = Panel("BuyCoinsPanel", canvas, true, typeof(PanelAnimation), typeof(InGameSleep));
         shop.BuyCoinsPanel = buyCoins.transform;
         shop.CoinsTextByBuyCoinsPanel = Label("CoinsByBuyCoinsPanel", buyCoins);
         Toggle ShopToggle(string n, GameObject parent, int ship, out GameObject checkmark)
@@ -158,7 +159,7 @@ public static class Scene
             var go = Ui(n, parent, typeof(Image), typeof(Toggle), typeof(ShopSpaceShip));
             go.GetComponent<ShopSpaceShip>().Ship = ship;
             checkmark = Ui(n + "Checkmark", go, typeof(Image));
-            var swap = go.AddComponent<ToggleSpriteSwap>();
+            var swap = checkmark.AddComponent<ToggleSpriteSwap>();
             swap.TargetToggle = go.GetComponent<Toggle>();
             swap.Checkmark = checkmark;
             swap.CostText = Label(n + "Cost", go);
@@ -169,7 +170,7 @@ public static class Scene
             var toggle = ShopToggle("Ship" + (i + 1), shopPanel, i, out var checkmark);
             toggle.group = shopPanel.GetComponent<ToggleGroup>();
             var card = toggle.GetComponent<ShopSpaceShip>();
-            card.Cost = toggle.GetComponent<ToggleSpriteSwap>().CostText;
+            card.Cost = checkmark.GetComponent<ToggleSpriteSwap>().CostText;
             card.Lives = Label("Ship" + (i + 1) + "Lives", toggle.gameObject);
             if (i == 0) shop.ClickedChekmark = checkmark;
             return toggle;
