@@ -132,10 +132,10 @@ public static class Scene
         GameObject SoundCanvas(string n)
         {
             var c = Panel(n, canvas, false, typeof(PanelAnimation));
-            Ui("MusicButton", c, typeof(Image), typeof(Button));
-            Ui("SoundButton", c, typeof(Image), typeof(Button));
-            Ui("MusicSlider", c, typeof(Slider));
-            Ui("SoundSlider", c, typeof(Slider));
+            Click("MusicButton", c, icons.MuteMusic);
+            Click("SoundButton", c, icons.MuteSound);
+            Ui("MusicSlider", c, typeof(Slider)).GetComponent<Slider>().onValueChanged.AddListener(icons.SetMusicVolume);
+            Ui("SoundSlider", c, typeof(Slider)).GetComponent<Slider>().onValueChanged.AddListener(icons.SetSoundVolume);
             return c;
         }
         var settings = SoundCanvas("CanvasBackgroundFromSetting");

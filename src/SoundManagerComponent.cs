@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The sound component: puts the on or off icon on both copies (settings and pause) of the music and
-/// sound buttons.
+/// The sound component behind the settings and pause controls: its sliders set the volumes and its
+/// buttons mute or unmute, and it puts the on or off icon on both copies of each button.
 /// </summary>
 public class SoundManagerComponent : MonoBehaviour
 {
@@ -16,6 +16,32 @@ public class SoundManagerComponent : MonoBehaviour
     void Awake()
     {
         _instance = this;
+    }
+
+    public void SetMusicVolume(float volume)
+    {
+        GameControllerScript.Controller.VolumeMusic = volume;
+        SoundManager.Instance.LoadSettings();
+    }
+
+    public void SetSoundVolume(float volume)
+    {
+        GameControllerScript.Controller.VolumeSound = volume;
+        SoundManager.Instance.LoadSettings();
+    }
+
+    public void MuteMusic()
+    {
+        GameControllerScript.Controller.MutedMusic = !GameControllerScript.Controller.MutedMusic;
+        SoundManager.Instance.LoadSettings();
+        SetIconMusic();
+    }
+
+    public void MuteSound()
+    {
+        GameControllerScript.Controller.MutedSound = !GameControllerScript.Controller.MutedSound;
+        SoundManager.Instance.LoadSettings();
+        SetIconSound();
     }
 
     public static void SetIconMusic()
