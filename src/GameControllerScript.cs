@@ -220,11 +220,12 @@ public class GameControllerScript : MonoBehaviour
     public void Save()
     {
         BinaryFormatter bf = new BinaryFormatter();
-        FileStream file = File.Create(Application.persistentDataPath + "/PlayerData.dat");
         PlayerData data = new PlayerData();
         data.SetAll();
-        bf.Serialize(file, data);
-        file.Close();
+        // Serialized in memory first, so the file is only replaced by a complete save.
+        MemoryStream buffer = new MemoryStream();
+        bf.Serialize(buffer, data);
+        File.WriteAllBytes(Application.persistentDataPath + "/PlayerData.dat", buffer.ToArray());
     }
     public void OnApplicationQuit()
     {
@@ -242,11 +243,19 @@ public class GameControllerScript : MonoBehaviour
             BinaryFormatter bf = new BinaryFormatter();
             bf.Binder = new PlayerDataBinder();
             FileStream file = File.Open(Application.persistentDataPath + "/PlayerData.dat", FileMode.Open);
-            // Throws if the file is corrupt or holds other types, and the stream is then left
-            // open.
-            PlayerData data = (PlayerData)bf.Deserialize(file);
-            data.GetAll();
+            PlayerData data;
+            try
+            {
+                data = (PlayerData)bf.Deserialize(file);
+            }
+            catch (SerializationException)
+            {
+                // A corrupt or half-written file, or one holding other types, gives the defaults
+                // of a first run.
+                data = new PlayerData();
+            }
             file.Close();
+            data.GetAll();
         }
         else
         {

@@ -1,5 +1,4 @@
 using System.IO;
-using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -109,8 +108,21 @@ public class DeathTests
         play.Restart();
         Assert.Equal(0, PlayerController.Controller.CurrentShip);
 
+        var saved = File.ReadAllBytes(file);
+        Controller.UnlockedShips = null;
+        Assert.Throws<System.NullReferenceException>(() => Controller.Save());
+        Assert.Equal(saved, File.ReadAllBytes(file));
+
         using (var stream = File.Create(file))
             new BinaryFormatter().Serialize(stream, new Foreign());
-        Assert.Throws<SerializationException>(() => Controller.Load());
+        Controller.Load();
+        Assert.Equal(new[] { true, false, false, false, false }, Controller.UnlockedShips);
+
+        play.Host.Stop();
+        File.WriteAllBytes(file, saved[..(saved.Length / 2)]);
+        play.Start();
+        Assert.Equal((0, 1f), (Controller.Coins, Controller.VolumeMusic));
+        play.Do("suspend");
+        Assert.DoesNotContain("[exception]", play.Output);
     }
 }
