@@ -15,13 +15,14 @@ public class ShipScriptTop : MonoBehaviour {
 
         var body = GetComponent<Rigidbody2D>();
 
-        // The attractor sets rotation every frame, and built-in gravity is off, leaving only the
-        // attractor's pull.
+        // The attractor sets rotation every physics step, and built-in gravity is off, leaving only
+        // the attractor's pull.
         body.constraints = RigidbodyConstraints2D.FreezeRotation;
         body.gravityScale = 0;
     }
 
-    void Update()
+    // Forces are added in the physics step, so the pull does not depend on the frame rate.
+    void FixedUpdate()
     {
         // Allow the ship to feel gravity from the attractor
         attractor.Attract(myTransform);

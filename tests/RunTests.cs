@@ -119,6 +119,12 @@ public class RunTests
         play.Do("frames 10");
         Assert.True((ship.position - center).magnitude > d);
         Assert.Equal(1f, Vector3.Dot(-ship.up, (ship.position - center).normalized), 3);
+
+        var body = ship.GetComponent<Rigidbody2D>();
+        var speed = body.velocity.magnitude;
+        // The same 0.2 s at twice the frame rate adds the same speed again.
+        for (int i = 0; i < 20; i++) Engine.Frame(Host.FrameTime / 2);
+        Assert.Equal(2 * speed, body.velocity.magnitude, 3);
     }
 
     [Fact]
