@@ -49,7 +49,7 @@ public class CometController : MonoBehaviour
         rotatingBody.Rotate((Time.deltaTime*20), (Time.deltaTime*20), 0f);
         // The sign of FlyDirection sets the direction of travel around the ellipse.
         TimeCounter += Time.deltaTime * Speed * (FlyDirection);
-        transform.rotation = new Quaternion(0, 0, Time.deltaTime, 0);
+        transform.rotation *= Quaternion.Euler(0, 0, Time.deltaTime);
         transform.position = new Vector3(Width * Mathf.Cos(TimeCounter * Mathf.Deg2Rad), Height * Mathf.Sin(TimeCounter * Mathf.Deg2Rad), 0);
         RotateToBody(Attractor);
     }

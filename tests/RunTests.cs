@@ -99,6 +99,9 @@ public class RunTests
         Assert.Equal(comet.Speed * 10 * Host.FrameTime * comet.FlyDirection, Angle() - before, 2);
         var p = comet.transform.position;
         Assert.Equal(1f, p.x * p.x / (comet.Width * comet.Width) + p.y * p.y / (comet.Height * comet.Height), 3);
+        Assert.Equal(comet.FlyDirection, Vector3.Dot(comet.transform.up, p.normalized), 3);
+        // It tumbles as it flies: the spin turns its right axis out of the screen's plane.
+        Assert.True(System.Math.Abs((comet.transform.rotation * Vector3.right).z) > 0.01f);
 
         play.Do("collide Comet Player");
         Assert.Contains("[animator] Comet: trigger Explosion", play.Output);
