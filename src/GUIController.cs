@@ -205,6 +205,7 @@ public class GUIController : MonoBehaviour
 
         // Encode to a PNG
         var bytes = tex.EncodeToPNG();
+        Destroy(tex);
 
         // A timestamp name keeps shares in separate files.
         var savedPath = System.IO.Path.Combine(Application.persistentDataPath, DateTime.Now.ToString("yyyy-MM-dd-HHmmss") + ".png");
@@ -226,7 +227,7 @@ public class GUIController : MonoBehaviour
             intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), "" + GameControllerScript.Controller.CurrentScore + MessageForShare + GameControllerScript.Controller.HighScore);
             intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"), "SUBJECT");
             // The last setType wins, so the intent goes out as an image share.
-            intentObject.Call<AndroidJavaObject>("setType", "image/jpeg");
+            intentObject.Call<AndroidJavaObject>("setType", "image/png");
             AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
             AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
             currentActivity.Call("startActivity", intentObject);

@@ -64,7 +64,7 @@ public class PanelAnimation : MonoBehaviour
 
     public void OnEnable()
     {
-        _position = transform.GetComponent<RectTransform>().position.y + transform.GetComponent<RectTransform>().rect.height;
+        _position = transform.GetComponent<RectTransform>().rect.height;
     }
 
     private void Initialize()
@@ -85,7 +85,7 @@ public class PanelAnimation : MonoBehaviour
         }
 
         _isInit = true;
-        _position = transform.GetComponent<RectTransform>().position.y + transform.GetComponent<RectTransform>().rect.height;
+        _position = transform.GetComponent<RectTransform>().rect.height;
         // From() with SetRelative starts one panel-height above and ends at the current spot;
         // SetUpdate(true) keeps the slide running while timeScale is 0.
         transform.DOMoveY(_position, 0.7f).From().SetEase(Ease.OutExpo).SetRelative().SetUpdate(true);

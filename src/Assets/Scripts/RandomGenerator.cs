@@ -29,7 +29,7 @@ namespace Assets.Scripts {
         ///</remarks>
         public static int UniformDiscrete(float a, float b)
         {
-           return (int)( a + Random.value * ((float)b - (float)a + 1));
+           return (int)Math.Floor(Math.Min(a + Random.value * ((float)b - (float)a + 1), b));
         }
 
         //Возвращает значение 1, если случайная величина, примет значение 1, с вероятностью success_p, и 0 если с вероятностью (1 – success_p)
