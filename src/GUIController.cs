@@ -136,8 +136,8 @@ public class GUIController : MonoBehaviour
 
         // Coins are score times the rounded square root of score, e.g. score 10 gives 10 * 3 = 30,
         // score 0 gives 0.
-        GameControllerScript.Controller.Coins += (GameControllerScript.Controller.CurrentScore * Mathf.RoundToInt(Mathf.Sqrt((float)GameControllerScript.Controller.CurrentScore)));
-        GameObject.Find("DeathCoin").GetComponent<Text>().text = "  +" + (GameControllerScript.Controller.CurrentScore * Mathf.RoundToInt(Mathf.Sqrt((float)GameControllerScript.Controller.CurrentScore)));
+        GameControllerScript.Controller.Coins += GameControllerScript.Controller.CurrentScore * Mathf.RoundToInt(Mathf.Sqrt(GameControllerScript.Controller.CurrentScore));
+        GameObject.Find("DeathCoin").GetComponent<Text>().text = "  +" + (GameControllerScript.Controller.CurrentScore * Mathf.RoundToInt(Mathf.Sqrt(GameControllerScript.Controller.CurrentScore)));
 
         // Compared before the record is overwritten, so "New Record!" shows only when the old
         // record is beaten.
@@ -241,6 +241,6 @@ public class GUIController : MonoBehaviour
 
     public void FeedbackButton()
     {
-        Application.OpenURL(("http://play.google.com/store/apps/details?id=" + Application.bundleIdentifier));
+        Application.OpenURL("http://play.google.com/store/apps/details?id=" + Application.bundleIdentifier);
     }
 }

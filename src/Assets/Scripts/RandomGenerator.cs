@@ -17,7 +17,7 @@ namespace Assets.Scripts {
         ///</remarks>
         public static float UniformContinuous(float a, float b)
         {
-            return ((float)a + Random.value * ((float)b - (float)a));
+            return a + Random.value * (b - a);
         }
 
 
@@ -29,16 +29,14 @@ namespace Assets.Scripts {
         ///</remarks>
         public static int UniformDiscrete(float a, float b)
         {
-           return (int)Math.Floor(Math.Min(a + Random.value * ((float)b - (float)a + 1), b));
+           return (int)Math.Floor(Math.Min(a + Random.value * (b - a + 1), b));
         }
 
         //Возвращает значение 1, если случайная величина, примет значение 1, с вероятностью success_p, и 0 если с вероятностью (1 – success_p)
         public static int Bernoulli(float p)
         {
             float q = 1 - p;
-            float temp = Random.value;
-            int r = Convert.ToInt32(temp > q);
-            return r;
+            return Convert.ToInt32(Random.value > q);
         }
 
         public float Geometric ()
