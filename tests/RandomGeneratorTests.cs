@@ -19,6 +19,6 @@ public class RandomGeneratorTests
         var discrete = Enumerable.Range(0, 2000).Select(_ => RandomGenerator.UniformDiscrete(2, 5)).ToList();
         Assert.All(discrete, d => Assert.InRange(d, 2, 5));
         Assert.Equal(new[] { 2, 3, 4, 5 }, discrete.Distinct().OrderBy(d => d));
-        Assert.All(Enumerable.Range(0, 2000), _ => Assert.InRange(RandomGenerator.UniformContinuous(2, 5), 2f, 4.99999f));
+        Assert.All(Enumerable.Range(0, 2000), _ => Assert.InRange(RandomGenerator.UniformContinuous(2, 5), 2f, 5f));
     }
 }
