@@ -33,14 +33,14 @@ public class CollisionWithThorn : MonoBehaviour {
             }
             else
             {
-                var ec = collision.gameObject.GetComponent<PolygonCollider2D>();
+                var rockCollider = collision.gameObject.GetComponent<PolygonCollider2D>();
                 var spriteRend = collision.gameObject.GetComponent<SpriteRenderer>();
                 try
                 {
                     collision.transform.DOShakePosition(.3f, .1f, 10, 20f, false);
                     // Disabling the collider makes the rock harmless while it fades.
                     // ObstacleController restores both on re-enable.
-                    ec.enabled = false;
+                    rockCollider.enabled = false;
                     spriteRend.DOFade(0f, .3f);
                 }
                 catch (System.Exception)

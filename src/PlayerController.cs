@@ -51,7 +51,7 @@ public class PlayerController : MonoBehaviour {
 
     public static PlayerController Controller;
 
-    private UnityAction _scopeListener;
+    private UnityAction _scoreUpListener;
     private Text _scoreText;
     private GameObject _gamePanel;
 
@@ -82,8 +82,8 @@ public class PlayerController : MonoBehaviour {
         GetComponent<Rigidbody2D>().gravityScale = 0;
 
         //увеличиваие очки при событии сбора монеты
-        _scopeListener = ScoreUp;
-        EventManager.StartListening("ScoreUp", _scopeListener);
+        _scoreUpListener = ScoreUp;
+        EventManager.StartListening("ScoreUp", _scoreUpListener);
 
         _scoreText = GameObject.Find("ScoreText").GetComponent<Text>();
         _gamePanel = GameObject.Find("GamePanel");

@@ -32,8 +32,8 @@ public class ScoreUpAnimation : MonoBehaviour
     {
         ScoreTextTransform.localScale = Vector3.zero;
 
-        var _sequence = DOTween.Sequence();
-        _sequence.Append(ScoreTextTransform.DOScale(_scaleText, 0.5f))
+        var sequence = DOTween.Sequence();
+        sequence.Append(ScoreTextTransform.DOScale(_scaleText, 0.5f))
             .Insert(0, _scoreText.DOFade(_alphaText, 0.5f))
              .Insert(0, _scoreTextCorner.DOFade(0, 0.5f))
           .Append(ScoreTextTransform.DOAnchorPos(ScoreTextCornerTransform.anchoredPosition, 0.5f))
@@ -43,6 +43,6 @@ public class ScoreUpAnimation : MonoBehaviour
           .Append(_scoreText.DOFade(0, 0))
           .Append(ScoreTextTransform.DOAnchorPos(_ancoredPosition, 0));
 
-        _sequence.Play();
+        sequence.Play();
     }
 }
