@@ -75,7 +75,7 @@ public static class Scene
         // Small distances: the ship's speed (Speed times its distance) must leave the pull of -10 the
         // stronger, so that it falls when the finger is lifted.
         var planet = World("Planet", "Untagged", Vector3.zero, typeof(GravityAttractor), typeof(CircleCollider2D)).GetComponent<GravityAttractor>();
-        planet.GetComponent<CircleCollider2D>().radiusLocal = 0.1f;
+        planet.GetComponent<CircleCollider2D>().radius = 0.1f;
         var orbit = World("Orbit", "Orbit", Vector3.zero, typeof(InvertCircleCollider));
         orbit.GetComponent<InvertCircleCollider>().Radius = 0.27f;
         orbit.GetComponent<Rigidbody2D>().isKinematic = true;

@@ -107,7 +107,7 @@ namespace UnityEngine
         internal void Contact(Collider2D other, bool enter)
         {
             _contacts.RemoveAll(c => c.collider == other);
-            if (enter && other.radius > 0)
+            if (enter && other.worldRadius > 0)
                 _contacts.Add((other, other is EdgeCollider2D ? -1f : 1f));
         }
 
@@ -122,8 +122,8 @@ namespace UnityEngine
             {
                 Vector2 offset = transform.position - col.transform.position;
                 var dir = offset.normalized;
-                if (side * (offset.magnitude - col.radius) < 0)
-                    transform.position = col.transform.position + (Vector3)(dir * col.radius);
+                if (side * (offset.magnitude - col.worldRadius) < 0)
+                    transform.position = col.transform.position + (Vector3)(dir * col.worldRadius);
                 float radial = Vector3.Dot(velocity, dir);
                 if (side * radial < 0) velocity -= dir * radial;
             }
@@ -132,22 +132,22 @@ namespace UnityEngine
 
     public class Collider2D : Behaviour
     {
-        internal virtual float radius => 0;
+        internal virtual float worldRadius => 0;
     }
 
     public class PolygonCollider2D : Collider2D { }
 
     public class CircleCollider2D : Collider2D
     {
-        public float radiusLocal = 0.5f;
-        internal override float radius => radiusLocal * transform.localScale.x;
+        public float radius = 0.5f;
+        internal override float worldRadius => radius * transform.localScale.x;
     }
 
     public class EdgeCollider2D : Collider2D
     {
         public Vector2[] points = { new Vector2(-0.5f, 0), new Vector2(0.5f, 0) };
         public int pointCount => points.Length;
-        internal override float radius => points.Average(p => p.magnitude) * transform.localScale.x;
+        internal override float worldRadius => points.Average(p => p.magnitude) * transform.localScale.x;
     }
 
     public class Collision2D
