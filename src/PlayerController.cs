@@ -34,7 +34,7 @@ public class PlayerController : MonoBehaviour {
     //Массив с данными о ракетах, девйствиях по апгрейду и тд
     public SpaceShipObject[] Ships;
 
-    //Текущий растет
+    //Текущая ракета
     public int CurrentShip;
 
     private bool _onOrbit;
